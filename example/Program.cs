@@ -12,12 +12,14 @@ using UnityEngine.Audio;
 /// </summary>
 public static class Scene {
 
+    /// <summary>The stage-select scene's objects.</summary>
     public class StageScreen {
         public StageSelect_Manager m_Manager;
         public UI_Popup_StageUnlock m_Popup;
         public List<StageSelect> m_Buttons = new List<StageSelect>();
     }
 
+    /// <summary>A puzzle board with one of each piece.</summary>
     public class Board {
         public Static_ObjectList_Manager m_Manager;
         public Rigidbody2D m_Block;
@@ -241,6 +243,9 @@ public static class Scene {
     }
 }
 
+/// <summary>
+/// Does what the host and a player would on the stage-select screen and a board, and prints it.
+/// </summary>
 public static class Program {
 
     static void Print( Scene.Board _board, SoundManager _sound) {
