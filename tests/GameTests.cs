@@ -252,6 +252,7 @@ public class BoardTests : World {
         Assert.True( board.m_PortalB.GetComponent<CircleCollider2D>().enabled);
 
         Scene.Touch( board.m_PortalB, board.m_Player);
+        Assert.False( board.m_PortalA.GetComponent<CircleCollider2D>().enabled);
         Scene.Steps( 120);
         Assert.Equal( board.m_PortalA.transform.position, board.m_Player.transform.position);
     }
