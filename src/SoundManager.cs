@@ -196,10 +196,10 @@ public class SoundManager : MonoBehaviour {
                     switch( _SE) {
                     case COMMON.eSE.eSE_Circle:
                         localSource.loop = true;
-                        localSource.volume = 1f;
+                        localSource.volume = 0.5f;
                         break;
                     case COMMON.eSE.eSE_InGame_Collision:
-                        localSource.volume = 0.6f;
+                        localSource.volume = 1f;
                         break;
                     case COMMON.eSE.eSE_Piano_1:
                     case COMMON.eSE.eSE_Piano_2:

@@ -15,6 +15,7 @@ public class Static_Object_Marble : MonoBehaviour {
 	float m_Goal_Scale_Speed = 0.02f;   // 목표지점 축소 속도
 
 	Vector3 m_InitPos;   // 초기 좌표
+	Vector3 m_InitScale;   // 초기 크기
 
 	Transform m_Transform;
 	Rigidbody2D m_Rigidbody2D;
@@ -42,6 +43,7 @@ public class Static_Object_Marble : MonoBehaviour {
 		m_Transform = transform;
 
 		m_InitPos = m_Transform.localPosition;
+		m_InitScale = m_Transform.localScale;
 
 		m_Rigidbody2D = GetComponent<Rigidbody2D>();  
 	}
@@ -53,7 +55,11 @@ public class Static_Object_Marble : MonoBehaviour {
 	// 초기화
 	public void Reset()
 	{
-		// Reset restores only position and rotation. Scale and body type are left unchanged.
+		// A teleport under way is ended, and the scale and collider it took are given back.
+		StopCoroutine( "TeleportLoop" );
+		transform.localScale = m_InitScale;
+		GetComponent<CircleCollider2D>().enabled = true;
+
 		transform.localPosition = m_InitPos;
 
 		transform.localEulerAngles = Vector3.zero;

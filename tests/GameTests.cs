@@ -255,6 +255,18 @@ public class BoardTests : World {
         Assert.False( board.m_PortalA.GetComponent<CircleCollider2D>().enabled);
         Scene.Steps( 120);
         Assert.Equal( board.m_PortalA.transform.position, board.m_Player.transform.position);
+
+        // A stop in the middle of a teleport ends it and gives the marble back whole.
+        board.m_Manager.Set_Play_StaticObject( false);
+        board.m_Manager.Set_Play_StaticObject( true);
+        Scene.Touch( board.m_PortalA, board.m_Marble);
+        Scene.Steps( 5);
+        board.m_Manager.Set_Play_StaticObject( false);
+        Scene.Steps( 120);
+        Assert.Equal( new Vector3( -2f, 1f, 0f), board.m_Marble.transform.position);
+        Assert.Equal( 1.357547f, board.m_Marble.transform.localScale.x);
+        Assert.True( board.m_Marble.GetComponent<CircleCollider2D>().enabled);
+        Assert.True( board.m_Marble.GetComponent<Rigidbody2D>().simulated);
     }
 
     [Fact]
