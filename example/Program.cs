@@ -263,9 +263,9 @@ public static class Program {
         // As the title screen would on its way to stage select, with the stars played missions left.
         UI_SceneChange.Shared.Set_SceneChange( eSceneType.eStageSelect);
         for (int i = 1; i <= 24; i++) {
-            DataManager.Shard.Save_Data( "Stage1_" + i, "3");
+            DataManager.Shared.Save_Data( "Stage1_" + i, "3");
         }
-        DataManager.Shard.Save_Data( "Stage2_1", "2");
+        DataManager.Shared.Save_Data( "Stage2_1", "2");
 
         Scene.StageScreen screen = Scene.Build_StageSelect();
         Host.Step();

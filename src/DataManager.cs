@@ -7,7 +7,7 @@ public class DataManager {
 
     // 싱글톤
     private static DataManager m_Instance = null;
-    public static DataManager Shard {
+    public static DataManager Shared {
         get {
             if (m_Instance == null) {
                 m_Instance = new DataManager();

@@ -64,7 +64,7 @@ public class SoundManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Registers itself and applies the saved switches; DataManager.Shard must already be usable
+    /// Registers itself and applies the saved switches; DataManager.Shared must already be usable
     /// here.
     /// </summary>
     void Start () {
@@ -72,7 +72,7 @@ public class SoundManager : MonoBehaviour {
         instance = this;
 
         // Save
-        m_DataManager = DataManager.Shard;
+        m_DataManager = DataManager.Shared;
 
         string isOnBGM = m_DataManager.Load_Data( "BGM_Sound");
         // A missing key means the setting was never saved, so sound defaults to on.

@@ -50,7 +50,7 @@ public class StageSelect : UI_Button_Base {
 
     void Start() {
         m_Common = COMMON.Common.Shared;
-        m_DataManager = DataManager.Shard;
+        m_DataManager = DataManager.Shared;
 
         // In mission select the stage comes from the shared state and the button art is picked
         // from the lists by m_Stage - 1, so stages are 1-based.

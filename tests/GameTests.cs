@@ -22,7 +22,7 @@ public abstract class World {
 
     protected static void SaveStars( int _stage, int _missions) {
         for (int i = 1; i <= _missions; i++) {
-            DataManager.Shard.Save_Data( "Stage" + _stage + "_" + i, "3");
+            DataManager.Shared.Save_Data( "Stage" + _stage + "_" + i, "3");
         }
     }
 
@@ -43,20 +43,20 @@ public class SoundTests : World {
         Host.Step();
         Assert.True( m_Sound.IsBGM());
         Assert.True( m_Sound.IsEffect());
-        Assert.Equal( "True", DataManager.Shard.Load_Data( "BGM_Sound"));
-        Assert.Equal( "True", DataManager.Shard.Load_Data( "Effect_Sound"));
+        Assert.Equal( "True", DataManager.Shared.Load_Data( "BGM_Sound"));
+        Assert.Equal( "True", DataManager.Shared.Load_Data( "Effect_Sound"));
 
         m_Sound.BGM_Active( false);
         m_Sound.m_Mixer.GetFloat( "BGM_Volume", out float volume);
         Assert.Equal( -80f, volume);
         Assert.False( m_Sound.IsBGM());
-        Assert.Equal( "False", DataManager.Shard.Load_Data( "BGM_Sound"));
+        Assert.Equal( "False", DataManager.Shared.Load_Data( "BGM_Sound"));
     }
 
     [Fact]
     public void Settings_saved_off_start_off() {
-        DataManager.Shard.Save_Data( "BGM_Sound", "False");
-        DataManager.Shard.Save_Data( "Effect_Sound", "False");
+        DataManager.Shared.Save_Data( "BGM_Sound", "False");
+        DataManager.Shared.Save_Data( "Effect_Sound", "False");
         Host.Step();
         Assert.False( m_Sound.IsBGM());
         Assert.False( m_Sound.IsEffect());
@@ -99,8 +99,8 @@ public class StageSelectTests : World {
     [Fact]
     public void Buttons_count_stars_and_dim_locked_stages() {
         SaveStars( 1, 24);
-        DataManager.Shard.Save_Data( "Stage2_1", "2");
-        DataManager.Shard.Save_Data( "Stage2_3", "3");    // after a gap: not counted
+        DataManager.Shared.Save_Data( "Stage2_1", "2");
+        DataManager.Shared.Save_Data( "Stage2_3", "3");    // after a gap: not counted
         Scene.StageScreen screen = Scene.Build_StageSelect();
         Host.Step();
 
