@@ -27,7 +27,7 @@ public class StageSelect : UI_Button_Base {
 
     // Unlock
     public UI_Popup_StageUnlock m_UI_Popup_StageUnlock;
-    private int _PrevStageStarCount;
+    private int m_PrevStageStarCount;
     
     void OnDestroy() {
         m_Common = null;
@@ -114,7 +114,7 @@ public class StageSelect : UI_Button_Base {
                 for( int j = 1; j <= 24; j++) {
                     string starString = m_DataManager.Load_Data( "Stage" + i + "_" + j );
                     if (starString != null) {
-                        _PrevStageStarCount += int.Parse( starString);
+                        m_PrevStageStarCount += int.Parse( starString);
                     } else
                         break;
                 }
@@ -124,23 +124,23 @@ public class StageSelect : UI_Button_Base {
             if (m_Stage == 2) {
                 // Each stage needs a set number of total stars; below it the image is drawn
                 // half-transparent black.
-                if (_PrevStageStarCount < 60) {
+                if (m_PrevStageStarCount < 60) {
                     m_StageImage.color = new Color(0f, 0f, 0f, 0.5f);
                 }
             } else if (m_Stage == 3) {
-                if (_PrevStageStarCount < 122) {
+                if (m_PrevStageStarCount < 122) {
                     m_StageImage.color = new Color( 0f, 0f, 0f, 0.5f);
                 }
             } else if (m_Stage == 4) {
-                if (_PrevStageStarCount < 184) {
+                if (m_PrevStageStarCount < 184) {
                     m_StageImage.color = new Color( 0f, 0f, 0f, 0.5f);
                 }
             } else if (m_Stage == 5) {
-                if (_PrevStageStarCount < 245) {
+                if (m_PrevStageStarCount < 245) {
                     m_StageImage.color = new Color( 0f, 0f, 0f, 0.5f);
                 }
             } else if (m_Stage == 6) {
-                if (_PrevStageStarCount < 300) {
+                if (m_PrevStageStarCount < 300) {
                     m_StageImage.color = new Color( 0f, 0f, 0f, 0.5f);
                 }
             }
@@ -167,23 +167,23 @@ public class StageSelect : UI_Button_Base {
             
             bool isSolid = false;
             if( m_Stage == 2) {
-                if ( _PrevStageStarCount < 60) {
+                if ( m_PrevStageStarCount < 60) {
                     isSolid = true;
                 }
             } else if( m_Stage == 3) {
-                if ( _PrevStageStarCount < 122) {
+                if ( m_PrevStageStarCount < 122) {
                     isSolid = true;
                 }
             } else if( m_Stage == 4) {
-                if ( _PrevStageStarCount < 184) {
+                if ( m_PrevStageStarCount < 184) {
                     isSolid = true;
                 }
             } else if( m_Stage == 5) {
-                if ( _PrevStageStarCount < 245) {
+                if ( m_PrevStageStarCount < 245) {
                     isSolid = true;
                 }
             } else if( m_Stage == 6) {
-                if ( _PrevStageStarCount < 300) {
+                if ( m_PrevStageStarCount < 300) {
                     isSolid = true;
                 }
             }

@@ -90,16 +90,16 @@ public class Static_Object_GravitySwitch : MonoBehaviour {
 
         Model_Marble _playerMarble = GameObject.FindWithTag("Player").GetComponent<Model_Marble>();
         _playerMarble.GravityStop(true);
-        GameObject[] m_MarbleList = GameObject.FindGameObjectsWithTag("Tag_Marble");
-        for ( int i = 0; i < m_MarbleList.Length; i++) {
-            m_MarbleList[i].GetComponent<Static_Object_Marble>().GravityStop(true);
+        GameObject[] marbleList = GameObject.FindGameObjectsWithTag("Tag_Marble");
+        for ( int i = 0; i < marbleList.Length; i++) {
+            marbleList[i].GetComponent<Static_Object_Marble>().GravityStop(true);
         }
 
         yield return new WaitForSeconds(1f);
 
         _playerMarble.GravityStop( false);
-        for ( int i = 0; i < m_MarbleList.Length; i++) {
-            m_MarbleList[i].GetComponent<Static_Object_Marble>().GravityStop(false);
+        for ( int i = 0; i < marbleList.Length; i++) {
+            marbleList[i].GetComponent<Static_Object_Marble>().GravityStop(false);
         }
 
         COMMON.Common.Shared.m_isGravityEffect = false;

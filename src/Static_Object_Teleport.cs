@@ -10,7 +10,7 @@ public class Static_Object_Teleport : MonoBehaviour {
 	public Transform m_Target_Teleport;  // 텔레포트 연결 대상
 
 	bool m_isTeleport;
-	CircleCollider2D[] _ColliderList;
+	CircleCollider2D[] m_ColliderList;
 
 	Transform m_Transform;
 
@@ -27,7 +27,7 @@ public class Static_Object_Teleport : MonoBehaviour {
 
 		m_Target_Teleport = null;
 
-		_ColliderList = null;
+		m_ColliderList = null;
 
 		m_Transform = null;
 	}
@@ -38,7 +38,7 @@ public class Static_Object_Teleport : MonoBehaviour {
 	void Start()
 	{
 		m_Transform = transform;
-		_ColliderList = GetComponents<CircleCollider2D>();
+		m_ColliderList = GetComponents<CircleCollider2D>();
 	}
 
 	#endregion
@@ -90,9 +90,9 @@ public class Static_Object_Teleport : MonoBehaviour {
 	// 콜라이더 설정
 	public void Set_Collider( bool _isEnable )
 	{
-		for (int i = 0; i < _ColliderList.Length; ++i) 
+		for (int i = 0; i < m_ColliderList.Length; ++i) 
 		{
-			_ColliderList [i].enabled = _isEnable;
+			m_ColliderList [i].enabled = _isEnable;
 		}
 	}
 
