@@ -79,14 +79,12 @@ public class SoundManager : MonoBehaviour {
         if(isOnBGM == null) {
             isOnBGM = bool.TrueString;
         }
-        bool isOn_BGM = bool.Parse( isOnBGM);
-        BGM_Active( isOn_BGM);
+        BGM_Active( bool.Parse( isOnBGM));
         string isOnEffect = m_DataManager.Load_Data( "Effect_Sound");
         if(isOnEffect == null) {
             isOnEffect = bool.TrueString;
         }
-        bool isOn_EffectSound = bool.Parse( isOnEffect);
-        Effect_Active( isOn_EffectSound);
+        Effect_Active( bool.Parse( isOnEffect));
 
         Play_SE( COMMON.eSE.eSE_Circle);
     }
@@ -105,12 +103,12 @@ public class SoundManager : MonoBehaviour {
         float value;
         m_Mixer.GetFloat( "BGM_Volume", out value);
         // Only an exact 0 dB counts as on, so any other mixer value set elsewhere reads as off.
-        return ( value == 0f) ? true : false;
+        return value == 0f;
     }
     public bool IsEffect() {
         float value;
         m_Mixer.GetFloat( "Effect_Volume", out value);
-        return ( value == 0f) ? true : false;
+        return value == 0f;
     }
 
     public void Play_MainMenu_BGM() {

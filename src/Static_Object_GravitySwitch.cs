@@ -116,7 +116,7 @@ public class Static_Object_GravitySwitch : MonoBehaviour {
         transform.localPosition = new Vector3(0f, 0.179f, 0.1f);
         m_BoxCollider2D.enabled = false;
         m_Collider.SetActive(true);
-        Physics2D.gravity = new Vector2(m_Gravity.x, m_Gravity.y);
+        Physics2D.gravity = m_Gravity;
         m_DieLine.localPosition = m_DieLinePos;
         m_GravityEffect.gameObject.SetActive(false);
         GameObject.FindWithTag("Player").GetComponent<Model_Marble>().GravityStop(false);
